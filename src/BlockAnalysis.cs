@@ -38,7 +38,7 @@ namespace DllBlockAnalysis
             Pen pen3 = new Pen(s3);
             // The fill area of 1000 by 1000 is larger than the bitmap, so it simply covers the
             // whole 500 by 500 image.
-            graphics.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, 1000, 1000));
+            graphics.FillRectangle(Brushes.White, new Rectangle(0, 0, 1000, 1000));
             for (int i = 0; i < pointList.Count; i++)
             {
                 POS pos = pointList[i];
@@ -48,6 +48,10 @@ namespace DllBlockAnalysis
             graphics.DrawRectangle(pen2, new Rectangle(p2.iposX, p2.iposY, 4, 4));
             graphics.DrawRectangle(pen3, new Rectangle(p3.iposX, p3.iposY, 4, 4));
             bmp.Save(debugDir+"blocking_" + id + ".jpg", ImageFormat.Jpeg);
+            p.Dispose(); pen2.Dispose(); pen3.Dispose();
+            s.Dispose(); s2.Dispose(); s3.Dispose();
+            graphics.Dispose();
+            bmp.Dispose();
         }
 
         /// <summary>
@@ -131,7 +135,7 @@ namespace DllBlockAnalysis
 
         /// <summary>
         /// Breadth first search over the eight neighbours, like getBlock_GridLine, but with no size
-        /// limit. It stops once a newly tried neighbour lies within distance 2 of endPos. If endPos
+        /// limit. It stops once a newly added cell lies within distance 2 of endPos. If endPos
         /// is never approached, it runs until the whole connected region is found.
         /// </summary>
         public List<POS> getSubBlock_GridLine( Board board, POS pos,  POS endPos)
@@ -147,6 +151,7 @@ namespace DllBlockAnalysis
             while (queue.Count > 0)
             {
                 POS posNeed = null;
+                int firstAdded = blockPointList.Count;
                 POS posCurrent = (POS)queue.Dequeue();
                 #region 217 most
                 if (posCurrent.hasLeft)
@@ -235,17 +240,16 @@ namespace DllBlockAnalysis
                     }
                 }
                 #endregion
-                // posNeed holds the last direction that was tried, whether or not that cell was
-                // added. So only that one cell is compared with endPos, not every cell added in
-                // this round.
-                if (posNeed != null)
+                // Every cell added in this round is compared with endPos, and emptying the queue
+                // ends the search.
+                for (int i = firstAdded; i < blockPointList.Count; i++)
                 {
-                    float dis = QtMath.getDistance(endPos, posNeed);
+                    float dis = QtMath.getDistance(endPos, blockPointList[i]);
                     // With a plain point distance, a value of 2 or less reaches two cells straight
                     // across, or one diagonal step away, which is about 1.41.
                     if (dis <= 2)
                     {
-                        break;
+                        queue.Clear();
                     }
                 }
             }
@@ -410,6 +414,8 @@ namespace DllBlockAnalysis
 
             Bitmap bmpLittle = genLittleBmp(board, type,px,py);
             ImageUtil.drawImage(0, 64, 1, graphics2, bmp, bmpLittle, x, y, false);
+            bmpLittle.Dispose();
+            graphics2.Dispose();
         }
 
         /// <summary>
@@ -420,7 +426,8 @@ namespace DllBlockAnalysis
         {
             Bitmap bmp = new Bitmap(64,64);
             Graphics graphics = Graphics.FromImage(bmp);
-            graphics.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, 64, 64));
+            graphics.FillRectangle(Brushes.White, new Rectangle(0, 0, 64, 64));
+            graphics.Dispose();
             for (int i = 0; i < 64; i++)
             {
                 for (int j = 0; j < 64; j++)
@@ -590,6 +597,7 @@ namespace DllBlockAnalysis
                 bmp.SetPixel(pos.iposX, pos.iposY, Color.White);
             }
             ImageUtil.saveBmp("d:\\temp\\block" + id + ".jpg", bmp);
+            bmp.Dispose();
         }
         /// <summary>
         /// Eight neighbour search with the same rules and maxCount overshoot as getBlock_GridLine.

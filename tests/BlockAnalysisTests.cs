@@ -97,7 +97,8 @@ public class BlockAnalysisTests
     {
         Board board = makeBoard("BBBBBBBBBBBB", "............");
         List<POS> block = new BlockAnalysis(board).getSubBlock_GridLine(board, at(board, 0, 0), at(board, 5, 0));
-        Assert.Equal(new[] { "0,0", "1,0", "2,0", "3,0", "4,0" }, cells(block));
+        // (3,0) is the first cell added within distance 2 of (5,0).
+        Assert.Equal(new[] { "0,0", "1,0", "2,0", "3,0" }, cells(block));
 
         board = makeBoard("BBBBBBBBBBBB", "............");
         block = new BlockAnalysis(board).getSubBlock_GridLine(board, at(board, 0, 0), new POS(100, 100, 200, 200));
