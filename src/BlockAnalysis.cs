@@ -66,7 +66,7 @@ namespace DllBlockAnalysis
             if (posCurrent.hasLeft)
             {
                 posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY, board.boardSizeX, board.boardSizeY);
-                if (((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)Chess.ChessType.CHESS_BLACK))
+                if (board.m_Board[posNeed.iposX, posNeed.iposY].type == Chess.ChessType.CHESS_BLACK)
                 {
                     count++;
                 }
@@ -74,7 +74,7 @@ namespace DllBlockAnalysis
             if (posCurrent.hasRight)
             {
                 posNeed = new POS(posCurrent.iposX + 1, posCurrent.iposY, board.boardSizeX, board.boardSizeY);
-                if (((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)Chess.ChessType.CHESS_BLACK))
+                if (board.m_Board[posNeed.iposX, posNeed.iposY].type == Chess.ChessType.CHESS_BLACK)
                 {
                     count++;
                 }
@@ -82,7 +82,7 @@ namespace DllBlockAnalysis
             if (posCurrent.hasUp)
             {
                 posNeed = new POS(posCurrent.iposX, posCurrent.iposY - 1, board.boardSizeX, board.boardSizeY);
-                if (((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)Chess.ChessType.CHESS_BLACK))
+                if (board.m_Board[posNeed.iposX, posNeed.iposY].type == Chess.ChessType.CHESS_BLACK)
                 {
                     count++;
                 }
@@ -91,7 +91,7 @@ namespace DllBlockAnalysis
             if (posCurrent.hasDown)
             {
                 posNeed = new POS(posCurrent.iposX, posCurrent.iposY + 1, board.boardSizeX, board.boardSizeY);
-                if (((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)Chess.ChessType.CHESS_BLACK))
+                if (board.m_Board[posNeed.iposX, posNeed.iposY].type == Chess.ChessType.CHESS_BLACK)
                 {
                     count++;
                 }
@@ -99,7 +99,7 @@ namespace DllBlockAnalysis
             if (posCurrent.hasLeftDown)
             {
                 posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY + 1, board.boardSizeX, board.boardSizeY);
-                if (((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)Chess.ChessType.CHESS_BLACK))
+                if (board.m_Board[posNeed.iposX, posNeed.iposY].type == Chess.ChessType.CHESS_BLACK)
                 {
                     count++;
                 }
@@ -107,7 +107,7 @@ namespace DllBlockAnalysis
             if (posCurrent.hasRightDown)
             {
                 posNeed = new POS(posCurrent.iposX + 1, posCurrent.iposY + 1, board.boardSizeX, board.boardSizeY);
-                if (((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)Chess.ChessType.CHESS_BLACK))
+                if (board.m_Board[posNeed.iposX, posNeed.iposY].type == Chess.ChessType.CHESS_BLACK)
                 {
                     count++;
                 }
@@ -115,7 +115,7 @@ namespace DllBlockAnalysis
             if (posCurrent.hasLeftUp)
             {
                 posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY - 1, board.boardSizeX, board.boardSizeY);
-                if (((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)Chess.ChessType.CHESS_BLACK))
+                if (board.m_Board[posNeed.iposX, posNeed.iposY].type == Chess.ChessType.CHESS_BLACK)
                 {
                     count++;
                 }
@@ -123,7 +123,7 @@ namespace DllBlockAnalysis
             if (posCurrent.hasRightUp)
             {
                 posNeed = new POS(posCurrent.iposX + 1, posCurrent.iposY - 1, board.boardSizeX, board.boardSizeY);
-                if (((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)Chess.ChessType.CHESS_BLACK))
+                if (board.m_Board[posNeed.iposX, posNeed.iposY].type == Chess.ChessType.CHESS_BLACK)
                 {
                     count++;
                 }
@@ -160,7 +160,7 @@ namespace DllBlockAnalysis
                     // A neighbour is skipped if it is already waiting in the queue or already in
                     // the result. Both checks scan their lists in full, so cost grows with the
                     // square of the region size.
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -171,7 +171,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasRight)
                 {
                     posNeed = new POS(posCurrent.iposX + 1, posCurrent.iposY, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed); 
                         blockPointList.Add(posNeed);
@@ -181,7 +181,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasUp)
                 {
                     posNeed = new POS(posCurrent.iposX, posCurrent.iposY - 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -192,7 +192,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasDown)
                 {
                     posNeed = new POS(posCurrent.iposX, posCurrent.iposY + 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -202,7 +202,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasLeftDown)
                 {
                     posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY + 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -212,7 +212,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasRightDown)
                 {
                     posNeed = new POS(posCurrent.iposX + 1, posCurrent.iposY + 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -222,7 +222,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasLeftUp)
                 {
                     posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY - 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed); 
                         blockPointList.Add(posNeed);
@@ -232,7 +232,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasRightUp)
                 {
                     posNeed = new POS(posCurrent.iposX + 1, posCurrent.iposY - 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -278,7 +278,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasLeft)
                 {
                     posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -289,7 +289,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasRight)
                 {
                     posNeed = new POS(posCurrent.iposX + 1, posCurrent.iposY, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -299,7 +299,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasUp)
                 {
                     posNeed = new POS(posCurrent.iposX, posCurrent.iposY - 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -310,7 +310,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasDown)
                 {
                     posNeed = new POS(posCurrent.iposX, posCurrent.iposY + 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -320,7 +320,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasLeftDown)
                 {
                     posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY + 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -330,7 +330,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasRightDown)
                 {
                     posNeed = new POS(posCurrent.iposX + 1, posCurrent.iposY + 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -340,7 +340,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasLeftUp)
                 {
                     posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY - 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -350,7 +350,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasRightUp)
                 {
                     posNeed = new POS(posCurrent.iposX + 1, posCurrent.iposY - 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -432,7 +432,7 @@ namespace DllBlockAnalysis
             {
                 for (int j = 0; j < 64; j++)
                 {
-                    if ((int)board.m_Board[i, j].type == (int)type)
+                    if (board.m_Board[i, j].type == type)
                     {
                         bmp.SetPixel(i, j, Color.Black);
                     }
@@ -500,7 +500,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasLeft)
                 {
                     POS posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -511,7 +511,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasRight)
                 {
                     POS posNeed = new POS(posCurrent.iposX + 1, posCurrent.iposY, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -521,7 +521,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasUp)
                 {
                     POS posNeed = new POS(posCurrent.iposX, posCurrent.iposY - 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -532,7 +532,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasDown)
                 {
                     POS posNeed = new POS(posCurrent.iposX, posCurrent.iposY + 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -542,7 +542,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasLeftDown)
                 {
                     POS posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY + 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -552,7 +552,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasRightDown)
                 {
                     POS posNeed = new POS(posCurrent.iposX + 1, posCurrent.iposY + 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -562,7 +562,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasLeftUp)
                 {
                     POS posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY - 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -572,7 +572,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasRightUp)
                 {
                     POS posNeed = new POS(posCurrent.iposX + 1, posCurrent.iposY - 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -619,7 +619,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasLeft)
                 {
                     posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -630,7 +630,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasRight)
                 {
                     posNeed = new POS(posCurrent.iposX + 1, posCurrent.iposY, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed); 
                         blockPointList.Add(posNeed);
@@ -640,7 +640,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasUp)
                 {
                     posNeed = new POS(posCurrent.iposX, posCurrent.iposY - 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -651,7 +651,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasDown)
                 {
                     posNeed = new POS(posCurrent.iposX, posCurrent.iposY + 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -661,7 +661,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasLeftDown)
                 {
                     posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY + 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -671,7 +671,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasRightDown)
                 {
                     posNeed = new POS(posCurrent.iposX + 1, posCurrent.iposY + 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
@@ -681,7 +681,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasLeftUp)
                 {
                     posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY - 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed); 
                         blockPointList.Add(posNeed);
@@ -691,7 +691,7 @@ namespace DllBlockAnalysis
                 if (posCurrent.hasRightUp)
                 {
                     posNeed = new POS(posCurrent.iposX + 1, posCurrent.iposY - 1, board.boardSizeX, board.boardSizeY);
-                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && ((int)board.m_Board[posNeed.iposX, posNeed.iposY].type == (int)type))
+                    if (!contain(queue, posNeed) && !containPos(blockPointList, posNeed) && (board.m_Board[posNeed.iposX, posNeed.iposY].type == type))
                     {
                         queue.Enqueue(posNeed);
                         blockPointList.Add(posNeed);
