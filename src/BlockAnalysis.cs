@@ -409,13 +409,13 @@ namespace DllBlockAnalysis
 
             int x = id % 10;
             int y = id / 10;
-            Graphics graphics2 = Graphics.FromImage(bmp);
+            Graphics graphics = Graphics.FromImage(bmp);
 
 
             Bitmap bmpLittle = genLittleBmp(board, type,px,py);
-            ImageUtil.drawImage(0, 64, 1, graphics2, bmp, bmpLittle, x, y, false);
+            ImageUtil.drawImage(0, 64, 1, graphics, bmp, bmpLittle, x, y, false);
             bmpLittle.Dispose();
-            graphics2.Dispose();
+            graphics.Dispose();
         }
 
         /// <summary>
@@ -707,7 +707,7 @@ namespace DllBlockAnalysis
         /// <summary>
         /// 设置点集的邻居点，点集list中的邻居若已经在点集中，则不会加入到返回列表中
         /// </summary>
-        private List<POS> getNeighbourList(List<POS> chessBlock, POS pos, int range, Chess.ChessType type1, int boardWidth, int boardHeight)
+        private List<POS> getNeighbourList(List<POS> chessBlock, POS pos, int range, Chess.ChessType type, int boardWidth, int boardHeight)
         {
             // Walks the square of side 2*range+1 around pos, which includes pos itself. pos is
             // left out only when it is already in chessBlock or already marked blocked.
@@ -726,9 +726,9 @@ namespace DllBlockAnalysis
                         // This reads the board given to the constructor, not a board passed to the
                         // calling method. The two must be the same object for the results to make
                         // sense.
-                        Chess.ChessType otherType1 = board.m_Board[newPos.iposX, newPos.iposY].type;
+                        Chess.ChessType otherType = board.m_Board[newPos.iposX, newPos.iposY].type;
                         bool isBlocked = board.m_Board[newPos.iposX, newPos.iposY].IsBlocked;
-                        if ((otherType1 == type1) && (!containPos(chessBlock, newPos)) && isBlocked == false)
+                        if ((otherType == type) && (!containPos(chessBlock, newPos)) && isBlocked == false)
                         {
                             lst.Add(newPos);
                         }
