@@ -153,7 +153,7 @@ namespace DllBlockAnalysis
                 POS posNeed = null;
                 int firstAdded = blockPointList.Count;
                 POS posCurrent = (POS)queue.Dequeue();
-                #region 217 most
+                #region eight neighbours
                 if (posCurrent.hasLeft)
                 {
                     posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY, board.boardSizeX, board.boardSizeY);
@@ -274,7 +274,7 @@ namespace DllBlockAnalysis
             {
                 POS posNeed = null;
                 POS posCurrent = (POS)queue.Dequeue();
-                #region 217 most
+                #region eight neighbours
                 if (posCurrent.hasLeft)
                 {
                     posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY, board.boardSizeX, board.boardSizeY);
@@ -496,7 +496,7 @@ namespace DllBlockAnalysis
             while (queue.Count > 0 && blockPointList.Count < maxCount)
             {
                 posCurrent = (POS)queue.Dequeue();
-                #region 217 most
+                #region eight neighbours
                 if (posCurrent.hasLeft)
                 {
                     POS posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY, board.boardSizeX, board.boardSizeY);
@@ -615,7 +615,7 @@ namespace DllBlockAnalysis
             {
                 POS posNeed = null;
                 POS posCurrent = (POS)queue.Dequeue();
-                #region 217 most
+                #region eight neighbours
                 if (posCurrent.hasLeft)
                 {
                     posNeed = new POS(posCurrent.iposX - 1, posCurrent.iposY, board.boardSizeX, board.boardSizeY);
