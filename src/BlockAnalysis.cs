@@ -250,6 +250,7 @@ namespace DllBlockAnalysis
                     if (dis <= 2)
                     {
                         queue.Clear();
+                        break;
                     }
                 }
             }
